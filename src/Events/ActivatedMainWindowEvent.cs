@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events
+{
+    /// <summary>
+    /// メインウィンドウをアクティブにするイベント
+    /// </summary>
+    class ActivatedMainWindowEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events
+{
+    /// <summary>
+    /// 終了ボタンクリックイベント
+    /// </summary>
+    class ClickCloseButtonEvent : PubSubEvent
+    {
+    }
+}

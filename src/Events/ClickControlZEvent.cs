@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events
+{
+    /// <summary>
+    /// Has no payload; subscribers act on the event alone.
+    /// </summary>
+    public class ClickControlZEvent : PubSubEvent
+    {
+    }
+}

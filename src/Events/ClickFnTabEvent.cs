@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events
+{
+    /// <summary>
+    /// Fnキータブクリックイベント
+    /// </summary>
+    class ClickFnTabEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events
+{
+    /// <summary>
+    /// メインウィンドウをクローズするイベント
+    /// </summary>
+    class CloseMainWindowEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events.EditMenu
+{
+    /// <summary>
+    /// ヘルプメニューのOpenボタンクリックイベント
+    /// </summary>
+    class ClickOpenConfigFileMenuEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events.EditMenu
+{
+    /// <summary>
+    /// ヘルプメニューのReturn to initialクリックイベント
+    /// </summary>
+    class ClickReturnToInitialMenuEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events.EditMenu
+{
+    /// <summary>
+    /// ヘルプメニューのRollbackクリックイベント
+    /// </summary>
+    class ClickRollbackMenuEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events.EditMenu
+{
+    /// <summary>
+    /// ヘルプメニューのSaveボタンクリックイベント
+    /// </summary>
+    class ClickSaveConfigFileMenuEvent : PubSubEvent
+    {
+    }
+}

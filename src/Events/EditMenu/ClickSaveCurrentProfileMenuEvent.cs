@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events.EditMenu
+{
+    /// <summary>
+    /// ヘルプメニューのSave current profileクリックイベント
+    /// </summary>
+    class ClickSaveCurrentProfileMenuEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace PelreNor.Events
+{
+    /// <summary>
+    /// プログレスバーを閉じるイベント
+    /// </summary>
+    public class StopProcessingEvent : PubSubEvent
+    {
+    }
+}
