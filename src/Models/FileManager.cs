@@ -151,7 +151,7 @@ namespace PelreNor.Models
 
             if (CheckKeyboardLayout(configData.KeyboardLayout) == false)
             {
-                throw new MismatchKeyboardException(configData.KeyboardLayout, configData.DipSwitch, isConfigFile: true);
+                throw new MismatchKeyboardException(configData.KeyboardLayout, configData.DipSwitch, isMismatchKeyboardLayout: true);
             }
 
             // The keymap is checked before the DipSwitch and GesturePad lengths. A file with a bad
@@ -191,7 +191,7 @@ namespace PelreNor.Models
 
             if (CheckKeyboardLayout(singleProfileConfigData.KeyboardLayout) == false)
             {
-                throw new MismatchKeyboardException(singleProfileConfigData.KeyboardLayout, singleProfileConfigData.DipSwitch, isConfigFile: true);
+                throw new MismatchKeyboardException(singleProfileConfigData.KeyboardLayout, singleProfileConfigData.DipSwitch, isMismatchKeyboardLayout: true);
             }
 
             if (IsValidProfile(singleProfileConfigData) == false)

@@ -1862,7 +1862,7 @@ namespace PelreNor.Models
                 //タッチパッドのファームアップ関係は間違ったデータが送られると
                 //キーボードが壊れる可能性が高くなるので慎重にやる
                 //その為、数回処理が失敗したらシステムを止める
-                for (int firmType = (int)(FirmType.Touchpad1); firmType < firmPartDataSize.Length; firmType++)
+                for (int firmType = (int)(FirmType.TouchPad1); firmType < firmPartDataSize.Length; firmType++)
                 {
                     int count = 0;
 

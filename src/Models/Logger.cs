@@ -40,9 +40,9 @@ namespace PelreNor.Models
         /// </summary>
         public void Debug(string message, [CallerMemberName] string methodName = "", [CallerFilePath] string path = "", [CallerLineNumber] int numberOfLine = 0)
         {
-            // Only the Error level suppresses debug output here; Info and Error are always passed
+            // Only the Debug level lets debug output through; Info and Error are always passed
             // to log4net, which may still filter them by its own configuration.
-            if (currentLogLevel == LogLevel.Error)
+            if (currentLogLevel == LogLevel.Normal)
             {
                 return;
             }
