@@ -1,6 +1,8 @@
 using PelreNor.Models;
+using PelreNor.Models.Definitions;
 using PelreNor.Properties;
 using PelreNor.Views;
+using Prism.Events;
 using Prism.Ioc;
 using Prism.Unity;
 using System;
@@ -18,6 +20,26 @@ namespace PelreNor
         protected override Window CreateShell()
         {
             return Container.Resolve<MainWindow>();
+        }
+
+        /// <summary>
+        /// The keyboard's data, the screen's properties, the app config, the key resources, the
+        /// logger and the event aggregator are each one instance for the whole program.
+        /// </summary>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            var eventAggregator = new EventAggregator();
+            containerRegistry.RegisterInstance<IEventAggregator>(eventAggregator);
+            containerRegistry.RegisterInstance(eventAggregator);
+            containerRegistry.RegisterInstance(new KeyboardData());
+            containerRegistry.RegisterInstance(new PropertyData());
+            containerRegistry.RegisterInstance(new AppConfigData());
+            containerRegistry.RegisterSingleton<ResourceManager, ResourceManager>();
+            containerRegistry.RegisterSingleton<ILogger, Logger>();
+            containerRegistry.Register<IIOManager, IOManager>();
+            containerRegistry.Register<IUSBDriver, USBDriver>();
+            containerRegistry.Register<IMessageWindowGenerator, MessageWindowGenerator>();
+            containerRegistry.RegisterForNavigation<StartPage>();
         }
 
         private void StartupCommand(object sender, StartupEventArgs e)
@@ -55,8 +77,8 @@ namespace PelreNor
             // that the named mutex is already held.
             if (!this.mutex.WaitOne(0, false))
             {
-                MessageBox.Show(Resources.MultipleStartUp_DetailLabel,
-                                Resources.MultipleStartUp_WindowTitle);
+                MessageBox.Show(PelreNor.Properties.Resources.MultipleStartUp_DetailLabel,
+                                PelreNor.Properties.Resources.MultipleStartUp_WindowTitle);
 
                 // The mutex is dropped here so that FreeMutex, which runs on exit, skips releasing
                 // a mutex this copy never owned.

@@ -182,10 +182,10 @@ namespace PelreNor.ViewModels {
                         do {
                             //Boot Firm ger13 Message.
                             var MesResult = messageWindowGenerator.ShowMessage1016();
-                            if (MesResult == MessageWindowResult.Right) {
+                            if (MesResult == MessageWindowResult.Center) {
                                 keyboardData.TypeNumber = "PD-ID100B";
                             }
-                            else if (MesResult == MessageWindowResult.Center) {
+                            else if (MesResult == MessageWindowResult.Left) {
                                 keyboardData.TypeNumber = "PD-ID120B";
                             }
                             else {

@@ -1,3 +1,4 @@
+using PelreNor.Events;
 using PelreNor.Models;
 using PelreNor.Models.Definitions;
 using PelreNor.Properties;
@@ -8,7 +9,7 @@ namespace PelreNor.ViewModels
 {
     /// <summary>
     /// View model for the virtual (on-screen) keyboard; it owns no undo state of its own and only
-    /// forwards to the keymap page view model it was given.
+    /// forwards to the keymap page on screen.
     /// </summary>
     class VirtualKeyViewModel : BindableBase
     {
@@ -26,7 +27,6 @@ namespace PelreNor.ViewModels
         public KeyboardData keyboardData;
         public KeyboardLibrary keyboardLibrary;
         public PropertyData propertyData;
-        public KeymapPageViewModel keymapPageViewModel;
 
 
         public VirtualKeyViewModel(ILogger logger
@@ -37,7 +37,6 @@ namespace PelreNor.ViewModels
             , KeyboardLibrary keyboardLibrary
             , PropertyData propertyData
             , IMessageWindowGenerator messageWindowGenerator
-            , KeymapPageViewModel keymapPageViewModel
             )
         {
             this.logger = logger;
@@ -48,7 +47,6 @@ namespace PelreNor.ViewModels
             this.keyboardData = keyboardData;
             this.keyboardLibrary = keyboardLibrary;
             this.propertyData = propertyData;
-            this.keymapPageViewModel = keymapPageViewModel;
 
             // Commands are created here so that they exist before the view binds to them.
             SetCommands();
@@ -67,9 +65,9 @@ namespace PelreNor.ViewModels
 
         private void UndoCommand()
         {
-            // Runs the keymap page's own undo command, so virtual keys and the page share one undo
-            // path and one history.
-            this.keymapPageViewModel.UndoDelegateCommand.Execute();
+            // Asks the keymap page on screen to undo, as Ctrl+Z does, so virtual keys and the page
+            // share one undo path and one history.
+            this.eventAggregator.GetEvent<ClickControlZEvent>().Publish();
         }
 
     }

@@ -100,7 +100,7 @@ namespace PelreNor.Views
 
             // An empty description removes the tooltip. Otherwise its colours follow the keyboard
             // colour, and the tooltip is rebuilt on every call.
-            if (s != "" && CurrentkeyboardColorType == (KeyboardColorType.Snow))
+            if (s != "" && CurrentkeyboardColorType == (KeyboardColorType.White))
             {
                 this.ToolTip = new ToolTip()
                 {
@@ -188,7 +188,7 @@ namespace PelreNor.Views
             {
                 // Snow keyboards get the Black variant of the image and other colours get White,
                 // so the legend contrasts with the keycap.
-                if (CurrentkeyboardColorType == KeyboardColorType.Snow)
+                if (CurrentkeyboardColorType == KeyboardColorType.White)
                 {
                     this.KeyTextImage.Source = viewModel.resourceManager.GetKeyImage(UsageId, KeyboardColorType.Black, keyboardLayoutType, this.Width, IsShortCut);
                 }
@@ -207,7 +207,7 @@ namespace PelreNor.Views
 
             // Exactly one of the four frames is shown, chosen by keyboard colour and whether this
             // is the Enter shape.
-            if( CurrentkeyboardColorType == KeyboardColorType.Snow)
+            if( CurrentkeyboardColorType == KeyboardColorType.White)
             {
                 if (IsEnter == true)
                 {

@@ -348,8 +348,8 @@ namespace PelreNor.Views
         private void NotificateCurrentKeymapPageStateEventListener(
             NotificateCurrentKeymapPageStateEventEntity entity)
         {
-            // Only the ChangingKeymapData state allows hover.
-            if (entity.keymapPageState == KeymapPageState.ChangingKeymapData)
+            // Only the ClickedVirtualKey state allows hover.
+            if (entity.keymapPageState == KeymapPageState.ClickedVirtualKey)
             {
                 this.canMouseOver = true;
             }
@@ -384,8 +384,8 @@ namespace PelreNor.Views
 
                     break;
 
-                case KeymapPageState.ChangingKeymapData:
-                case KeymapPageState.Default:
+                case KeymapPageState.ClickedVirtualKey:
+                case KeymapPageState.Normal:
 
                     this.MaskForOver.StrokeThickness = 0;
                     this.MaskForMouseOver.StrokeThickness = 0;
