@@ -40,6 +40,8 @@ namespace PelreNor
             containerRegistry.Register<IUSBDriver, USBDriver>();
             containerRegistry.Register<IMessageWindowGenerator, MessageWindowGenerator>();
             containerRegistry.RegisterForNavigation<StartPage>();
+            containerRegistry.RegisterForNavigation<KeymapPage>();
+            containerRegistry.RegisterForNavigation<FirmupPage>();
         }
 
         private void StartupCommand(object sender, StartupEventArgs e)

@@ -42,20 +42,20 @@ namespace PelreNor.Models
 
         /// <summary>
         /// The assign key for the key number: the one already in the panel, taken out so that the
-        /// caller can add it again, or a new one.
+        /// caller can add it again, or a new one. The caller sets the key's KeyNumber, if any.
         /// </summary>
         public AssignKey GetAssignKey(int keyNumber, UIElementCollection children)
         {
-            return TakeOut(children.OfType<AssignKey>(), keyNumber, children) ?? new AssignKey { KeyNumber = keyNumber, Tag = keyNumber };
+            return TakeOut(children.OfType<AssignKey>(), keyNumber, children) ?? new AssignKey { Tag = keyNumber };
         }
 
         /// <summary>
         /// The virtual key for the key number: the one already in the panel, taken out so that the
-        /// caller can add it again, or a new one.
+        /// caller can add it again, or a new one. The caller sets the key's KeyNumber.
         /// </summary>
         public VirtualKey GetVirtualKey(int keyNumber, UIElementCollection children)
         {
-            return TakeOut(children.OfType<VirtualKey>(), keyNumber, children) ?? new VirtualKey { KeyNumber = keyNumber, Tag = keyNumber };
+            return TakeOut(children.OfType<VirtualKey>(), keyNumber, children) ?? new VirtualKey { Tag = keyNumber };
         }
 
         private static T TakeOut<T>(IEnumerable<T> keys, int keyNumber, UIElementCollection children) where T : UserControl

@@ -432,10 +432,6 @@ namespace PelreNor.Views
                     {
                         break;
                     }
-                case KeyboardColorType.Happy:
-                    {
-                        break;
-                    }
             }
         }
 
