@@ -6,7 +6,11 @@ using System.Windows.Markup;
 
 namespace MahApps.Metro.Controls
 {
-    /// <summary>A window whose close button can be switched off.</summary>
+    /// <summary>
+    /// A window with the property that switches its close button. This stand-in keeps the system's
+    /// title bar, whose close button follows the system menu's Close item, so the property only
+    /// holds the state.
+    /// </summary>
     public class MetroWindow : Window
     {
         public static readonly DependencyProperty IsCloseButtonEnabledProperty =
