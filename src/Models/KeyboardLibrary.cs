@@ -69,14 +69,20 @@ namespace PelreNor.Models
         /// </summary>
         public KeymapData GetDefaultKeymapData(string typeNumber, bool[] dipSwitch, string firmVersion, bool isReloading)
         {
+            var keymapData = new KeymapData();
+            KeptDefaultKeymapData(typeNumber, dipSwitch, firmVersion, isReloading).CopyTo(keymapData);
+            return keymapData;
+        }
+
+        /// <summary>The kept default keymap itself, for reading only.</summary>
+        private KeymapData KeptDefaultKeymapData(string typeNumber, bool[] dipSwitch, string firmVersion, bool isReloading)
+        {
             var key = GetKeyboardLayoutType(typeNumber).ToString();
             if (isReloading || !defaultKeymapDatas.ContainsKey(key))
             {
                 defaultKeymapDatas[key] = LoadDefaultKeymapData(typeNumber, dipSwitch, firmVersion);
             }
-            var keymapData = new KeymapData();
-            defaultKeymapDatas[key].CopyTo(keymapData);
-            return keymapData;
+            return defaultKeymapDatas[key];
         }
 
         public KeyboardColorType GetKeyboardColor(string typeNumber)
@@ -122,7 +128,7 @@ namespace PelreNor.Models
         /// </summary>
         public int GetWithFnKeyForSpecialKey(int usageId, int keyNumber, string typeNumber, bool[] dipSwitch)
         {
-            var defaultProfileData = GetDefaultKeymapData(typeNumber, dipSwitch, null, false).Profile1;
+            var defaultProfileData = KeptDefaultKeymapData(typeNumber, dipSwitch, null, false).Profile1;
             var withFnKey = defaultProfileData.WithFn1[keyNumber];
             return defaultProfileData.Normal[keyNumber] == usageId && KeypadOperators.Contains(withFnKey) ? withFnKey : -1;
         }

@@ -61,7 +61,10 @@ namespace PelreNor.Models
         private static T TakeOut<T>(IEnumerable<T> keys, int keyNumber, UIElementCollection children) where T : UserControl
         {
             var key = keys.FirstOrDefault(candidate => Equals(candidate.Tag, keyNumber));
-            children.Remove(key);
+            if (key != null)
+            {
+                children.Remove(key);
+            }
             return key;
         }
     }
