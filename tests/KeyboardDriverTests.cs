@@ -43,6 +43,16 @@ namespace PelreNor.Tests
         }
 
         [Fact]
+        public void ManualKeyboardTakesTheFirmwareVersionWithoutTheDevice()
+        {
+            var manual = new KeyboardDriver(new AppConfigData { isUsingManualKeyboard = true }, keyboard, new ToolUtility(), new KeyboardLibrary(), new Logger(),
+                null, new LiteralResourcesLoader(), new EventAggregator(), null);
+
+            Assert.True(manual.SetAppFirmVersion("01.02"));
+            Assert.Empty(keyboard.ConnectedPatterns);
+        }
+
+        [Fact]
         public void BootloaderVersionIsItsSeventhByteInHex()
         {
             keyboard.Reply(ConstDefinition.BufferSizeFirmware, 0xF6, 0x02, 0xFD, 0x00, 0x02, 0x00, 0x1A);

@@ -850,6 +850,11 @@ namespace PelreNor.Models
         //ファームバージョンの書き換え
         public bool SetAppFirmVersion(string firmVersion)
         {
+            if (appConfigData.isUsingManualKeyboard)
+            {
+                return true;
+            }
+
             if (!Connect())
             {
                 return false;
@@ -1402,6 +1407,7 @@ namespace PelreNor.Models
                     keyboardData.DipSwitch = appConfigData.dipSwitch;
                     keyboardData.Keymap = appConfigData.keymapData;
                     keyboardData.RunningFirmware = appConfigData.runningFirmware;
+                    keyboardData.Keymap.Profile1.CopyTo(keyboardData.Property.SelectedProfile);
 
                     logger.Info("Keyboard Information : " + keyboardData.ToString());
                     return keyboardData;
@@ -2242,6 +2248,11 @@ namespace PelreNor.Models
             //強電対策
             await Task.Delay(100);
 
+            if (appConfigData.isUsingManualKeyboard)
+            {
+                return WriteToSYROVOResult.Success;
+            }
+
             if (!Connect())
             {
                 logger.Error("Can't connect any keyboards.");
@@ -2383,6 +2394,7 @@ namespace PelreNor.Models
 
             if (appConfigData.isUsingManualKeyboard)
             {
+                keymapData.CopyTo(keyboardData.Keymap);
                 return WriteToSYROVOResult.Success;
             }
 
