@@ -131,7 +131,8 @@ namespace PelreNor.Models
         /// <summary>
         /// Checks run in a fixed order, and the first failure decides the exception. An unknown or
         /// empty type number and a bad keymap give InvalidConfigFileException, a different layout
-        /// gives MismatchKeyboardException, and a newer file version gives NewerVersionException.
+        /// or DIP switch state gives MismatchKeyboardException, and a newer file version gives
+        /// NewerVersionException.
         /// </summary>
         private void CheckConfigFile_All_Format(ConfigData configData)
         {
@@ -169,6 +170,10 @@ namespace PelreNor.Models
             {
                 throw new InvalidConfigFileException();
             }
+            if (configData.DipSwitch.SequenceEqual(keyboardData.DipSwitch) == false)
+            {
+                throw new MismatchKeyboardException(configData.KeyboardLayout, configData.DipSwitch, isMismatchKeyboardLayout: false);
+            }
         }
 
         /// <summary>
@@ -205,6 +210,10 @@ namespace PelreNor.Models
             if (CheckNumberOfData(singleProfileConfigData.DipSwitch, singleProfileConfigData.GesturePad) == false)
             {
                 throw new InvalidConfigFileException();
+            }
+            if (singleProfileConfigData.DipSwitch.SequenceEqual(keyboardData.DipSwitch) == false)
+            {
+                throw new MismatchKeyboardException(singleProfileConfigData.KeyboardLayout, singleProfileConfigData.DipSwitch, isMismatchKeyboardLayout: false);
             }
         }
 
