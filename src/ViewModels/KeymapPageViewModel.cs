@@ -389,6 +389,11 @@ namespace PelreNor.ViewModels
             {
                 changeHelpMenuButtonEnabledEventEntity.IsRollbackButtonEnabled = true;
             }
+            // Rollback of all profiles is offered when any profile differs from the device copy.
+            if (!ToolUtility.IsSameKeymap(currentKeymapData.Profile1, keyboardData.Keymap.Profile1) || !ToolUtility.IsSameKeymap(currentKeymapData.Profile2, keyboardData.Keymap.Profile2) || !ToolUtility.IsSameKeymap(currentKeymapData.Profile3, keyboardData.Keymap.Profile3) || !ToolUtility.IsSameKeymap(currentKeymapData.Profile4, keyboardData.Keymap.Profile4) || !ToolUtility.IsSameCheckBoxState(keyboardData, currentKeyboardData))
+            {
+                changeHelpMenuButtonEnabledEventEntity.IsRollbackAllButtonEnabled = true;
+            }
 
             // The factory keymap is read again on every refresh, so the comparisons below always
             // use the defaults for the current type, DIP switch and firmware.
@@ -1298,6 +1303,7 @@ namespace PelreNor.ViewModels
             eventAggregator.GetEvent<ClickSaveCurrentProfileMenuEvent>().Subscribe(ClickSaveCurrentProfileMenuEventListener);
             eventAggregator.GetEvent<ClickSaveConfigFileMenuEvent>().Subscribe(ClickSaveConfigFileMenuEventListener);
             eventAggregator.GetEvent<ClickRollbackMenuEvent>().Subscribe(ClickRollbackMenuEventListener);
+            eventAggregator.GetEvent<ClickRollbackAllMenuEvent>().Subscribe(ClickRollbackAllMenuEventListener);
             eventAggregator.GetEvent<ClickReturnToInitialMenuEvent>().Subscribe(ClickReturnToInitialMenuEventListener);
             eventAggregator.GetEvent<ClickReturnAllToInitialMenuEvent>().Subscribe(ClickReturnAllToInitialMenuEventListener);
             // An empty entity disables every help-menu button until the first refresh.
@@ -1322,6 +1328,7 @@ namespace PelreNor.ViewModels
             eventAggregator.GetEvent<ClickSaveCurrentProfileMenuEvent>().Unsubscribe(ClickSaveCurrentProfileMenuEventListener);
             eventAggregator.GetEvent<ClickSaveConfigFileMenuEvent>().Unsubscribe(ClickSaveConfigFileMenuEventListener);
             eventAggregator.GetEvent<ClickRollbackMenuEvent>().Unsubscribe(ClickRollbackMenuEventListener);
+            eventAggregator.GetEvent<ClickRollbackAllMenuEvent>().Unsubscribe(ClickRollbackAllMenuEventListener);
             eventAggregator.GetEvent<ClickReturnToInitialMenuEvent>().Unsubscribe(ClickReturnToInitialMenuEventListener);
             eventAggregator.GetEvent<ClickReturnAllToInitialMenuEvent>().Unsubscribe(ClickReturnAllToInitialMenuEventListener);
         }
@@ -1572,6 +1579,12 @@ namespace PelreNor.ViewModels
             // Rollback goes through RequestKeymap, so it can be undone. Single save type changes
             // only the selected profile.
             RequestKeymap(keyboardData.Keymap, keyboardData.PointingStickTap, keyboardData.GesturePad, ConstDefinition.ConfigFileSaveType_Single);
+        }
+
+        private void ClickRollbackAllMenuEventListener()
+        {
+            ChangeToNormalState();
+            RequestKeymap(keyboardData.Keymap, keyboardData.PointingStickTap, keyboardData.GesturePad, ConstDefinition.ConfigFileSaveType_All);
         }
 
         private void ClickReturnToInitialMenuEventListener()
