@@ -2,6 +2,7 @@ using System.Windows;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media;
+using PelreNor.Models;
 using PelreNor.ViewModels;
 
 namespace PelreNor.Views
@@ -23,6 +24,10 @@ namespace PelreNor.Views
         public VersionWindow()
         {
             this.InitializeComponent();
+
+            // アプリ名・バージョン・著作権
+            ApplicationDetailTextBlock.Text = Properties.Resources.VersionWindow_AppTitle + " " + ToolUtility.GetToolVersion()
+                + "\n" + Properties.Resources.VersionWindow_Copyright;
 
             // ViewModel
             if (DataContext != null)
