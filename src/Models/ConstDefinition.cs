@@ -64,7 +64,7 @@ namespace PelreNor.Models
             "-", "^", "@", "[", "\\", "]", ";", ":", "Hankaku/Zenkaku", ",", ".", "/");
 
         /// <summary>The art is missing: every image is the one blank placeholder.</summary>
-        private const string BlankImage = "pack://application:,,,/Resources/Images/Blank.png";
+        public const string BlankImage = "pack://application:,,,/Resources/Images/Blank.png";
 
         public const string UrlForAlertIcon = BlankImage;
         public const string UrlForAlertYellowIcon = BlankImage;

@@ -15,6 +15,15 @@ namespace PelreNor.Models
         /// <summary>Keypad operators that some keys carry on their Fn1 layer by default.</summary>
         private static readonly int[] KeypadOperators = { 0x54, 0x55, 0x56, 0x57 };
 
+        /// <summary>Symbol keys of the English layout.</summary>
+        private static readonly int[] EnglishSymbols = { 0x2D, 0x2E, 0x2F, 0x30, 0x31, 0x33, 0x34, 0x35, 0x36, 0x37, 0x38 };
+
+        /// <summary>Symbol keys of the Japanese layout.</summary>
+        private static readonly int[] JapaneseSymbols = { 0x2D, 0x2E, 0x2F, 0x30, 0x32, 0x33, 0x34, 0x35, 0x36, 0x37, 0x38 };
+
+        /// <summary>Keys of the Japanese layout beside its symbols: Ro and Yen.</summary>
+        private static readonly int[] JapaneseExtraSymbols = { 0x87, 0x89 };
+
         private static Dictionary<string, KeyboardTypeData> keyboardTypeDatas;
         private static readonly Dictionary<string, KeymapData> defaultKeymapDatas = new Dictionary<string, KeymapData>();
 
@@ -151,26 +160,25 @@ namespace PelreNor.Models
         /// <summary>Rows of the palette of all keys for the English layout.</summary>
         public int[][] GetSortedEnglishUsageIdList()
         {
-            return SortedUsageIdList(new[] { 0x2D, 0x2E, 0x2F, 0x30, 0x31, 0x33, 0x34, 0x35, 0x36, 0x37, 0x38 }, new[] { 0x65 });
+            return SortedUsageIdList(EnglishSymbols, new[] { 0x65 });
         }
 
         /// <summary>Rows of the palette of all keys for the Japanese layout.</summary>
         public int[][] GetSortedJapaneseUsageIdList()
         {
-            return SortedUsageIdList(new[] { 0x2D, 0x2E, 0x2F, 0x30, 0x32, 0x33, 0x34, 0x35, 0x36, 0x37, 0x38, 0x87, 0x89 }, new[] { 0x65, 0x88, 0x8A, 0x8B, 0x90, 0x91 });
+            return SortedUsageIdList(JapaneseSymbols.Concat(JapaneseExtraSymbols).ToArray(), new[] { 0x65, 0x88, 0x8A, 0x8B, 0x90, 0x91 });
         }
 
         /// <summary>Rows of the shortcut palette for the English layout; 0 is a shortcut of modifiers alone.</summary>
         public int[][] GetShortCutEnglishUsageIdList()
         {
-            return ShortCutUsageIdList(new[] { 0x2D, 0x2E, 0x2F, 0x30, 0x31, 0x33, 0x34, 0x35, 0x36, 0x37, 0x38 });
+            return ShortCutUsageIdList(EnglishSymbols);
         }
 
         /// <summary>Rows of the shortcut palette for the Japanese layout, with a row of the Japanese keys.</summary>
         public int[][] GetShortCutJapaneseUsageIdList()
         {
-            return ShortCutUsageIdList(new[] { 0x2D, 0x2E, 0x2F, 0x30, 0x32, 0x33, 0x34, 0x35, 0x36, 0x37, 0x38 })
-                .Concat(new[] { new[] { 0x87, 0x89 } }).ToArray();
+            return ShortCutUsageIdList(JapaneseSymbols).Concat(new[] { JapaneseExtraSymbols }).ToArray();
         }
 
         private static int[] Range(int first, int count)

@@ -11,9 +11,6 @@ namespace PelreNor.Models
     /// </summary>
     public class ResourceManager
     {
-        /// <summary>The label art is missing: this blank placeholder stands for every key's label.</summary>
-        private const string KeyImagePlaceholder = "pack://application:,,,/Resources/Images/Blank.png";
-
         private readonly IIOManager ioManager;
         private readonly Dictionary<string, ImageSource> keyImages = new Dictionary<string, ImageSource>();
 
@@ -28,13 +25,16 @@ namespace PelreNor.Models
             keyImages.Clear();
         }
 
-        /// <summary>The label of a key, kept under the path ToolUtility.GetKeyImagePath gives for it.</summary>
+        /// <summary>
+        /// The label of a key, kept under the path ToolUtility.GetKeyImagePath gives for it. The label
+        /// art is missing: the blank placeholder stands for every key's label.
+        /// </summary>
         public ImageSource GetKeyImage(int usageId, KeyboardColorType keyboardColorType, KeyboardLayoutType keyboardLayoutType, double width, bool isShortCut)
         {
             var path = ToolUtility.GetKeyImagePath(usageId, keyboardColorType, keyboardLayoutType, width, isShortCut);
             if (!keyImages.TryGetValue(path, out var image))
             {
-                image = ioManager.LoadResrouceFileAsBitmapImage(KeyImagePlaceholder);
+                image = ioManager.LoadResrouceFileAsBitmapImage(ConstDefinition.BlankImage);
                 keyImages[path] = image;
             }
             return image;

@@ -40,7 +40,7 @@ namespace PelreNor.Models
         /// </summary>
         public static int CompareToolVersion(string toolVersion, string otherToolVersion)
         {
-            return Version.Parse(toolVersion).CompareTo(Version.Parse(otherToolVersion));
+            return CompareFirmVersion(toolVersion, otherToolVersion);
         }
 
         /// <summary>Reads the bytes as one big-endian number: 00 00 01 02 is 258.</summary>
