@@ -269,8 +269,7 @@ namespace PelreNor.Models
         {
             var window = container.Resolve<Views.MessageWindow>();
             window.Message = Properties.Resources.KeymapPage_HelpMenu_OpenSettingFile_DetailLabel;
-            window.CenterButtonLabel = Properties.Resources.KeymapPage_HelpMenu_OpenSettingFile_LeftButtonLabel;
-            // Only the last assignment to CenterButtonLabel is shown.
+            window.LeftButtonLabel = Properties.Resources.KeymapPage_HelpMenu_OpenSettingFile_LeftButtonLabel;
             window.CenterButtonLabel = Properties.Resources.KeymapPage_HelpMenu_OpenSettingFile_CenterButtonLabel;
             window.RightButtonLabel = Properties.Resources.KeymapPage_HelpMenu_OpenSettingFile_RightButtonLabel;
             window.ShowDialog();

@@ -744,12 +744,27 @@ namespace PelreNor.ViewModels
             string firmDataPath = navigationContext.Parameters["FirmDataPath"] as string;
 
             // File.Exists returns false for a null path, so navigating without the FirmDataPath
-            // parameter leaves no file loaded. Exceptions from LoadFirmware are not caught here,
-            // unlike in LoadFirmdata.
+            // parameter leaves no file loaded. A file that fails its checks is reported as in
+            // LoadFirmdata.
             if (File.Exists(firmDataPath))
             {
                 FirmDataPath = firmDataPath;
-                currentFirmData = fileManager.LoadFirmware(firmDataPath);
+                try
+                {
+                    currentFirmData = fileManager.LoadFirmware(firmDataPath);
+                }
+                catch (Exception e) when (e is FormatException || e is MismatchKeyboardException)
+                {
+                    logger.ErrorByException(e);
+                    messageWindowGenerator.ShowMessage9014();
+                    return;
+                }
+                catch (IOException e)
+                {
+                    logger.ErrorByException(e);
+                    messageWindowGenerator.ShowMessage9004();
+                    return;
+                }
                 UpdatePage();
             }
         }
