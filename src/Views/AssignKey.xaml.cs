@@ -80,7 +80,10 @@ namespace PelreNor.Views
          
         ~AssignKey()
         {
-            Unsubscribe();
+            if (viewModel != null)
+            {
+                Unsubscribe();
+            }
         }
 
         int previousUsageId = -1;

@@ -33,7 +33,7 @@ namespace PelreNor.Views
         /// </summary>
         ~DipSwitch()
         {
-            viewModel.eventAggregator.GetEvent<UpdateDipSwitchEvent>().Unsubscribe(UpdateDipSwitchEventListener);
+            viewModel?.eventAggregator.GetEvent<UpdateDipSwitchEvent>().Unsubscribe(UpdateDipSwitchEventListener);
         }
 
         /// <summary>

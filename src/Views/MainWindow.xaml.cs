@@ -49,7 +49,10 @@ namespace PelreNor.Views
 
         ~MainWindow()
         {
-            Unsubscribe();
+            if (viewModel != null)
+            {
+                Unsubscribe();
+            }
         }
 
         /// <summary>

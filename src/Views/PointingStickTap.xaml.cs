@@ -22,10 +22,11 @@ namespace PelreNor.Views
             DependencyProperty.Register(nameof(IsChangeable), typeof(bool), typeof(PointingStickTap),
             new FrameworkPropertyMetadata(false, new PropertyChangedCallback(OnValuePropertyChanged)));
         /// <summary>
-        /// The changed object is not used; the restyle goes through the static instance.
+        /// The changed control becomes the static instance that the restyle goes through.
         /// </summary>
         private static void OnValuePropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
         {
+            pointingStickTap = (PointingStickTap)dependencyObject;
             UpdateStyle();
         }
 
@@ -33,7 +34,7 @@ namespace PelreNor.Views
         {
             this.InitializeComponent();
             // Must be set before UpdateStyle below, which reaches the control only through this
-            // static field, so styling always applies to the most recently constructed instance.
+            // static field.
             pointingStickTap = this;
             UpdateStyle();
             // Subscription happens only if a DataContext already exists at construction time.

@@ -50,7 +50,11 @@ namespace PelreNor.Views
         /// </summary>
         /// <param name="dependencyObject">The dependency object.</param>
         /// <param name="e">The <see cref="DependencyPropertyChangedEventArgs"/> instance containing the event data.</param>
-        private static void OnValuePropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e) => UpdateStyle();
+        private static void OnValuePropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
+        {
+            slideAndTapKey = (SlideAndTapKey)dependencyObject;
+            UpdateStyle();
+        }
 
         /// <summary>
         /// The current fn mode.
@@ -98,9 +102,8 @@ namespace PelreNor.Views
         public SlideAndTapKey()
         {
             InitializeComponent();
-            // UpdateStyle is static and works only through this field, so styles and tooltips
-            // always go to the most recently constructed instance, whichever instance's
-            // IsChangeable changed.
+            // UpdateStyle is static and works only through this field, which a change of
+            // IsChangeable points at the changed instance.
             slideAndTapKey = this;
             // Runs before the view model is known, so the checkboxes start in the unchangeable
             // style, because IsChangeable defaults to false.
@@ -121,7 +124,10 @@ namespace PelreNor.Views
         /// </summary>
         ~SlideAndTapKey()
         {
-            Unsubscribe();
+            if (viewModel != null)
+            {
+                Unsubscribe();
+            }
         }
 
         /// <summary>

@@ -144,7 +144,10 @@ namespace PelreNor.Views
         ~VirtualKey()
         {
             // Runs on the finalizer thread, and only if the constructor stored a view model.
-            Unsubscribe();
+            if (viewModel != null)
+            {
+                Unsubscribe();
+            }
         }
         #endregion
 
@@ -581,6 +584,10 @@ namespace PelreNor.Views
         {
             e.Effects = DragDropEffects.None;
             e.Handled = true;
+            if (this.isInteractive == false)
+            {
+                return;
+            }
 
             // A drop selects this key the same way a click does, but it does not publish the reset
             // or draw the clicked mask.

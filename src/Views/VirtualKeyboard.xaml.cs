@@ -51,7 +51,10 @@ namespace PelreNor.Views
 
         ~VirtualKeyboard()
         {
-            Unsubscribe();
+            if (viewModel != null)
+            {
+                Unsubscribe();
+            }
         }
 
         /// <summary>
