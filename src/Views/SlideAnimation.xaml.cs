@@ -67,7 +67,10 @@ namespace PelreNor.Views
     {
       // The finalizer removes the same listener that Subscribe added. It uses the viewModel
       // reference captured in the constructor.
-      this.Unsubscribe();
+      if (this.viewModel != null)
+      {
+        this.Unsubscribe();
+      }
     }
     #endregion
 
@@ -182,6 +185,8 @@ namespace PelreNor.Views
         BeginTime = beginTime2
       };
 
+      // The animations of an earlier start are dropped, so each start runs one set.
+      StraightSlideLeftToRightStoryboard.Children.Clear();
       // The circle's animations use SetTarget with the element itself. The line's animations use
       // SetTargetName, so "LineLeftToRightMovement" must be found in the name scope of the object
       // passed to Begin.
@@ -195,7 +200,7 @@ namespace PelreNor.Views
 
       Storyboard.SetTarget(doubleAnimation3, Circle);
       Storyboard.SetTargetProperty(doubleAnimation3, new System.Windows.PropertyPath("Width"));
-      StraightSlideRightToLeftStoryboard.Children.Add(doubleAnimation3);
+      StraightSlideLeftToRightStoryboard.Children.Add(doubleAnimation3);
 
       Storyboard.SetTarget(doubleAnimation4, Circle);
       Storyboard.SetTargetProperty(doubleAnimation4, new System.Windows.PropertyPath("Width"));
@@ -296,6 +301,7 @@ namespace PelreNor.Views
         BeginTime = beginTime2
       };
 
+      StraightSlideRightToLeftStoryboard.Children.Clear();
       Storyboard.SetTarget(doubleAnimation1, Circle);
       Storyboard.SetTargetProperty(doubleAnimation1, new System.Windows.PropertyPath("RenderTransform.X"));
       StraightSlideRightToLeftStoryboard.Children.Add(doubleAnimation1);
@@ -399,6 +405,7 @@ namespace PelreNor.Views
         BeginTime = beginTime2
       };
 
+      SlashSlideLeftToRightDownStoryboard.Children.Clear();
       Storyboard.SetTarget(doubleAnimation1, Circle);
       Storyboard.SetTargetProperty(doubleAnimation1, new System.Windows.PropertyPath("RenderTransform.X"));
       SlashSlideLeftToRightDownStoryboard.Children.Add(doubleAnimation1);
@@ -454,8 +461,7 @@ namespace PelreNor.Views
       System.Threading.Thread.Sleep(300);
       this.Circle.Visibility = System.Windows.Visibility.Visible;
       this.LineRightToLeft.Visibility = System.Windows.Visibility.Visible;
-      // StartPoint is set directly, not animated. It stays (135,30) after Stop and in later runs
-      // that use this LineGeometry.
+      // StartPoint is set directly, not animated. Stop puts it back to the XAML (135,15).
       LineRightToLeftMovement.StartPoint = new Point(135, 30);
       var beginTime1 = new TimeSpan(0, 0, 0, 0, 1000);
       var beginTime2 = new TimeSpan(0, 0, 0, 0, 1300);
@@ -511,6 +517,7 @@ namespace PelreNor.Views
         BeginTime = beginTime2
       };
 
+      SlashSlideRightToLeftUpStoryboard.Children.Clear();
       Storyboard.SetTarget(doubleAnimation1, Circle);
       Storyboard.SetTargetProperty(doubleAnimation1, new System.Windows.PropertyPath("RenderTransform.X"));
       SlashSlideRightToLeftUpStoryboard.Children.Add(doubleAnimation1);
@@ -553,6 +560,7 @@ namespace PelreNor.Views
       this.LineRightToLeft.Visibility = System.Windows.Visibility.Collapsed;
       SlashSlideRightToLeftUpStoryboard.Stop(Circle);
       SlashSlideRightToLeftUpStoryboard.Stop(LineRightToLeft);
+      LineRightToLeftMovement.StartPoint = new Point(135, 15);
     }
 
 
@@ -564,8 +572,7 @@ namespace PelreNor.Views
       System.Threading.Thread.Sleep(300);
       this.Circle.Visibility = System.Windows.Visibility.Visible;
       this.LineLeftToRight.Visibility = System.Windows.Visibility.Visible;
-      // StartPoint is set directly, not animated. It stays (15,30) after Stop and in later runs
-      // that use LineLeftToRightMovement.
+      // StartPoint is set directly, not animated. Stop puts it back to the XAML (15,15).
       LineLeftToRightMovement.StartPoint = new Point(15, 30);
       var beginTime1 = new TimeSpan(0, 0, 0, 0, 1000);
       var beginTime2 = new TimeSpan(0, 0, 0, 0, 1300);
@@ -620,6 +627,7 @@ namespace PelreNor.Views
         BeginTime = beginTime2
       };
 
+      SlashSlideLeftToRightUpStoryboard.Children.Clear();
       Storyboard.SetTarget(doubleAnimation1, Circle);
       Storyboard.SetTargetProperty(doubleAnimation1, new System.Windows.PropertyPath("RenderTransform.X"));
       SlashSlideLeftToRightUpStoryboard.Children.Add(doubleAnimation1);
@@ -662,6 +670,7 @@ namespace PelreNor.Views
       this.LineLeftToRight.Visibility = System.Windows.Visibility.Collapsed;
       SlashSlideLeftToRightUpStoryboard.Stop(Circle);
       SlashSlideLeftToRightUpStoryboard.Stop(LineLeftToRight);
+      LineLeftToRightMovement.StartPoint = new Point(15, 15);
     }
 
     /// <summary>
@@ -724,6 +733,7 @@ namespace PelreNor.Views
         BeginTime = beginTime2
       };
 
+      SlashSlideRightToLeftDownStoryboard.Children.Clear();
       Storyboard.SetTarget(doubleAnimation1, Circle);
       Storyboard.SetTargetProperty(doubleAnimation1, new System.Windows.PropertyPath("RenderTransform.X"));
       SlashSlideRightToLeftDownStoryboard.Children.Add(doubleAnimation1);
