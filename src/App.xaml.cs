@@ -110,15 +110,25 @@ namespace PelreNor
 
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            var mw = Current.MainWindow as MainWindow;
-            // This event cannot stop the process from ending; the exception object is passed on
-            // only if it is an Exception, otherwise null is passed.
-            mw.viewModel.HandleUnhandledException(e.ExceptionObject as Exception);
+            // This event may come from any thread, so the main window is read on its own thread.
+            Current.Dispatcher.Invoke(() =>
+            {
+                var mw = Current.MainWindow as MainWindow;
+                // This event cannot stop the process from ending; the exception object is passed on
+                // only if it is an Exception, otherwise null is passed. Before the shell exists
+                // there is no window to pass it to.
+                mw?.viewModel.HandleUnhandledException(e.ExceptionObject as Exception);
+            });
         }
 
         private void Application_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
             var mw = Current.MainWindow as MainWindow;
+            // Before the shell exists, the exception is left unhandled and ends the program.
+            if (mw == null)
+            {
+                return;
+            }
             mw.viewModel.HandleUnhandledException(e.Exception);
             // Marking the exception handled keeps the application running after it reaches the
             // main window instead of terminating.

@@ -2296,43 +2296,31 @@ namespace PelreNor.Models
                 }
 
                 //プロファイル1に書き込み
-                if (SetProfileNo(0))
+                if (!SetProfileNo(0) || WriteProfileToSYROVO(keymapData.Profile1) != WriteToSYROVOResult.Success)
                 {
-                    if (WriteProfileToSYROVO(keymapData.Profile1) != WriteToSYROVOResult.Success)
-                    {
-                        logger.Error("Fail to write Profile1 to the keyboard");
-                        return WriteToSYROVOResult.CommunicationError;
-                    }
+                    logger.Error("Fail to write Profile1 to the keyboard");
+                    return WriteToSYROVOResult.CommunicationError;
                 }
 
                 //プロファイル2に書き込み
-                if (SetProfileNo(1))
+                if (!SetProfileNo(1) || WriteProfileToSYROVO(keymapData.Profile2) != WriteToSYROVOResult.Success)
                 {
-                    if (WriteProfileToSYROVO(keymapData.Profile2) != WriteToSYROVOResult.Success)
-                    {
-                        logger.Error("Fail to write Profile2 to the keyboard");
-                        return WriteToSYROVOResult.CommunicationError;
-                    }
+                    logger.Error("Fail to write Profile2 to the keyboard");
+                    return WriteToSYROVOResult.CommunicationError;
                 }
 
                 //プロファイル3に書き込み
-                if (SetProfileNo(2))
+                if (!SetProfileNo(2) || WriteProfileToSYROVO(keymapData.Profile3) != WriteToSYROVOResult.Success)
                 {
-                    if (WriteProfileToSYROVO(keymapData.Profile3) != WriteToSYROVOResult.Success)
-                    {
-                        logger.Error("Fail to write Profile3 to the keyboard");
-                        return WriteToSYROVOResult.CommunicationError;
-                    }
+                    logger.Error("Fail to write Profile3 to the keyboard");
+                    return WriteToSYROVOResult.CommunicationError;
                 }
 
                 //プロファイル4に書き込み
-                if (SetProfileNo(3))
+                if (!SetProfileNo(3) || WriteProfileToSYROVO(keymapData.Profile4) != WriteToSYROVOResult.Success)
                 {
-                    if (WriteProfileToSYROVO(keymapData.Profile4) != WriteToSYROVOResult.Success)
-                    {
-                        logger.Error("Fail to write Profile4 to the keyboard");
-                        return WriteToSYROVOResult.CommunicationError;
-                    }
+                    logger.Error("Fail to write Profile4 to the keyboard");
+                    return WriteToSYROVOResult.CommunicationError;
                 }
 
                 //前回値のプロファイル番号で終了する
