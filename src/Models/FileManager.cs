@@ -1,4 +1,3 @@
-using PelreNor.Libraries.Hid.Firm;
 using PelreNor.Models.Definitions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

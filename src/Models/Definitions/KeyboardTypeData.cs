@@ -1,6 +1,3 @@
-using PelreNor.AccessControllerDefinitions;
-using PelreNor.Extentions;
-
 namespace PelreNor.Models.Definitions
 {
     /// <summary>
