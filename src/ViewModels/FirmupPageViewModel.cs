@@ -584,8 +584,6 @@ namespace PelreNor.ViewModels
                     keyboardData.Keymap.Profile4.CopyTo(keyboardData.Property.SelectedProfile);
                     break;
             }
-            // OldFirmVersion is set here but never read afterwards.
-            string OldFirmVersion = keyboardData.FirmVersion;
             keyboardData.FirmVersion = currentFirmData.FirmVersion;
             keyboardData.RunningFirmware = RunningFirmwareState.AppFirmware;
             // Clearing the loaded file makes UpdatePage below disable the write button, so the

@@ -1678,7 +1678,6 @@ namespace PelreNor.ViewModels
 
             Subscribe();
             ResetKeymapPage();
-            string keyboardName = keyboardLibrary.GetKeyboardName(keyboardData.TypeNumber);
         }
     }
 }

@@ -460,9 +460,6 @@ namespace PelreNor.Views
                 // drawn.
                 UpdateLabel(-1, this.currentKeyboardColorType, keyboardLayoutType);
 
-                // Not read in this method.
-                ProfileData ProfilekeymapData = this.viewModel.keyboardData.Property.SelectedProfile;
-
                 // While clicked, the icon and masks use the opposite colour from the reset state,
                 // so a clicked key stands out from a modified one.
                 if (this.currentKeyboardColorType == KeyboardColorType.Black)
@@ -931,13 +928,9 @@ namespace PelreNor.Views
             KeyboardData keyboardData, ProfileData ProfilekeymapData, FnMode fnMode)
         {
             // To get the default data of the keyboard
-            int defaultKeyImageSource = -1;
-            int currentKeyImageSource = -1;
-            int ModitiedKeyImageSource = -1;
+            int defaultUsageId = -1;
+            int modifiedUsageId = -1;
             int shortCutUsageId = -1;
-
-            // Not read in this method.
-            var totalResult = this.viewModel.propertyData.TotalResult;
 
             KeymapData defaultKeymapData = viewModel.keyboardLibrary.GetDefaultKeymapData(
                             keyboardData.TypeNumber,
@@ -963,34 +956,24 @@ namespace PelreNor.Views
                     break;
             }
 
-            // Works on a copy, so reading it cannot change the selected profile. The value read
-            // from it is not used to decide the modified state.
-            var newProfilekeymapData = new ProfileData();
-            viewModel.keyboardData.Property.SelectedProfile.CopyTo(newProfilekeymapData);
-
             switch (fnMode)
             {
                 case FnMode.Normal:
-                    currentKeyImageSource = newProfilekeymapData.Normal[this.KeyNumber];
-                    defaultKeyImageSource = defaultProfileData.Normal[this.KeyNumber];
-                    // The modified state and the label come from the profile passed in, not from
-                    // the selected profile copied above.
-                    ModitiedKeyImageSource = ProfilekeymapData.Normal[this.KeyNumber];
+                    defaultUsageId = defaultProfileData.Normal[this.KeyNumber];
+                    // The modified state and the label come from the profile passed in.
+                    modifiedUsageId = ProfilekeymapData.Normal[this.KeyNumber];
                     break;
                 case FnMode.WithFn1:
-                    currentKeyImageSource = newProfilekeymapData.WithFn1[this.KeyNumber];
-                    defaultKeyImageSource = defaultProfileData.WithFn1[this.KeyNumber];
-                    ModitiedKeyImageSource = ProfilekeymapData.WithFn1[this.KeyNumber];
+                    defaultUsageId = defaultProfileData.WithFn1[this.KeyNumber];
+                    modifiedUsageId = ProfilekeymapData.WithFn1[this.KeyNumber];
                     break;
                 case FnMode.WithFn2:
-                    currentKeyImageSource = newProfilekeymapData.WithFn2[this.KeyNumber];
-                    defaultKeyImageSource = defaultProfileData.WithFn2[this.KeyNumber];
-                    ModitiedKeyImageSource = ProfilekeymapData.WithFn2[this.KeyNumber];
+                    defaultUsageId = defaultProfileData.WithFn2[this.KeyNumber];
+                    modifiedUsageId = ProfilekeymapData.WithFn2[this.KeyNumber];
                     break;
                 case FnMode.WithFn3:
-                    currentKeyImageSource = newProfilekeymapData.WithFn3[this.KeyNumber];
-                    defaultKeyImageSource = defaultProfileData.WithFn3[this.KeyNumber];
-                    ModitiedKeyImageSource = ProfilekeymapData.WithFn3[this.KeyNumber];
+                    defaultUsageId = defaultProfileData.WithFn3[this.KeyNumber];
+                    modifiedUsageId = ProfilekeymapData.WithFn3[this.KeyNumber];
                     break;
             }
 
@@ -1004,7 +987,7 @@ namespace PelreNor.Views
 
             // A key counts as modified when its assignment in this layer differs from the factory
             // default of the same profile slot.
-            if (defaultKeyImageSource != ModitiedKeyImageSource)
+            if (defaultUsageId != modifiedUsageId)
             {
                 // Record the modified key.
                 ModifiedKeycode.Add(this.KeyNumber, fnMode);
@@ -1083,12 +1066,12 @@ namespace PelreNor.Views
                 }
 
                 // Convert modified keys.
-                if (ModitiedKeyImageSource >= 0x100 && !ConstDefinition.deviceUsageId.Contains(ModitiedKeyImageSource))
+                if (modifiedUsageId >= 0x100 && !ConstDefinition.deviceUsageId.Contains(modifiedUsageId))
                 {
                     // IsShortCut is set before UpdateLabel because the image path depends on it.
                     this.IsShortCut = true;
 
-                    shortCutUsageId = ModitiedKeyImageSource % 0x100;
+                    shortCutUsageId = modifiedUsageId % 0x100;
                     if (this.currentKeyboardColorType == KeyboardColorType.Black)
                     {
                         this.UpdateLabel(
@@ -1106,13 +1089,13 @@ namespace PelreNor.Views
                 }
                 else
                 {
-                    shortCutUsageId = ModitiedKeyImageSource;
+                    shortCutUsageId = modifiedUsageId;
                     this.IsShortCut = false;
 
                     if (this.currentKeyboardColorType == KeyboardColorType.Black)
                     {
                         this.UpdateLabel(
-                            ModitiedKeyImageSource,
+                            modifiedUsageId,
                             KeyboardColorType.White,
                             keyboardLayoutType);
                         this.ShortCutCircleImage.Visibility = Visibility.Hidden;
@@ -1120,7 +1103,7 @@ namespace PelreNor.Views
                     else
                     {
                         this.UpdateLabel(
-                            ModitiedKeyImageSource,
+                            modifiedUsageId,
                             KeyboardColorType.Black,
                             keyboardLayoutType);
                         this.ShortCutCircleImage.Visibility = Visibility.Hidden;
@@ -1130,13 +1113,13 @@ namespace PelreNor.Views
                 }
 
                 // Show shortcut icon and key tooltip when modifing key map.
-                if (ModitiedKeyImageSource >= 0x100 && !ConstDefinition.deviceUsageId.Contains(ModitiedKeyImageSource))
+                if (modifiedUsageId >= 0x100 && !ConstDefinition.deviceUsageId.Contains(modifiedUsageId))
                 {
                     this.ShortCutCircleImage.Visibility = Visibility.Visible;
 
                     // The tooltip is this prefix followed by the layout's text for the shortcut's
                     // base key.
-                    string currentResult = ToolUtility.ShortCutTooltipResult(ModitiedKeyImageSource);
+                    string currentResult = ToolUtility.ShortCutTooltipResult(modifiedUsageId);
 
                     // The style is loaded from the packed resource each time a shortcut tooltip is
                     // built.
@@ -1207,11 +1190,11 @@ namespace PelreNor.Views
                 this.BackgroundForSlideModified_Snow.Visibility = Visibility.Hidden;
                 this.EnterBackgroundForModified_Snow.Visibility = Visibility.Hidden;
                 // Convert modified keys.
-                if (ModitiedKeyImageSource >= 0x100 && !ConstDefinition.deviceUsageId.Contains(ModitiedKeyImageSource))
+                if (modifiedUsageId >= 0x100 && !ConstDefinition.deviceUsageId.Contains(modifiedUsageId))
                 {
                     this.IsShortCut = true;
 
-                    shortCutUsageId = ModitiedKeyImageSource % 0x100;
+                    shortCutUsageId = modifiedUsageId % 0x100;
                     this.UpdateLabel(
                         shortCutUsageId,
                         this.currentKeyboardColorType,
@@ -1219,11 +1202,11 @@ namespace PelreNor.Views
                 }
                 else
                 {
-                    shortCutUsageId = ModitiedKeyImageSource;
+                    shortCutUsageId = modifiedUsageId;
                     this.IsShortCut = false;
 
                     this.UpdateLabel(
-                        ModitiedKeyImageSource,
+                        modifiedUsageId,
                         this.currentKeyboardColorType,
                         keyboardLayoutType);
                     this.ShortCutCircleImage.Visibility = Visibility.Hidden;
@@ -1231,11 +1214,11 @@ namespace PelreNor.Views
                 }
 
                 // Show shortcut icon and key tooltip when modifing key map.
-                if (ModitiedKeyImageSource >= 0x100 && !ConstDefinition.deviceUsageId.Contains(ModitiedKeyImageSource))
+                if (modifiedUsageId >= 0x100 && !ConstDefinition.deviceUsageId.Contains(modifiedUsageId))
                 {
                     this.ShortCutCircleImage.Visibility = Visibility.Visible;
 
-                    string currentResult = ToolUtility.ShortCutTooltipResult(ModitiedKeyImageSource);
+                    string currentResult = ToolUtility.ShortCutTooltipResult(modifiedUsageId);
 
                     ResourceDictionary rd = new ResourceDictionary();
                     rd.Source = new Uri("pack://application:,,,/Styles/ToolTipStyle.xaml", UriKind.RelativeOrAbsolute);
