@@ -592,7 +592,7 @@ namespace PelreNor.Models
             // Writes one 120-code layer in ten chunks. The caller's input array is changed in
             // place, and bytes 1 and 2 are left holding the last chunk's address.
             byte[] prefix;
-            int Address = (int)0x0;
+            int Address = 0x0;
             int[] buffer = new int[120];
 
             for (int read_count = 0; read_count < 10; read_count++)
@@ -602,9 +602,9 @@ namespace PelreNor.Models
                 Address = (input[1] << 8) + input[2];
                 // The first chunk uses the base address unchanged. For Fn1, base 0x00F0 = 240, the
                 // chunks sit at 240, 266, … up to 240 + 9 * 26 = 474.
-                if (read_count != (int)0x0)
+                if (read_count != 0x0)
                 {
-                    Address = Address + (int)OFFSET;
+                    Address = Address + OFFSET;
                 }
                 input[1] = (byte)(Address >> 8);
                 input[2] = (byte)(Address & 0xFF);
@@ -695,15 +695,15 @@ namespace PelreNor.Models
         int[] GetkeymapDetail(byte[] input)
         {
             byte[] prefix;
-            int Address = (int)0x0;
+            int Address = 0x0;
             int[] buffer = new int[120];
 
             for (int read_count = 0; read_count < 10; read_count++)
             {
                 Address = (input[1] << 8) + input[2];
-                if (read_count != (int)0x0)
+                if (read_count != 0x0)
                 {
-                    Address = Address + (int)OFFSET;
+                    Address = Address + OFFSET;
                 }
 
                 input[1] = (byte)(Address >> 8);
@@ -812,19 +812,19 @@ namespace PelreNor.Models
             // Values outside 0 to 3 leave byte 4 at zero, which selects the first profile.
             switch (profileNo)
             {
-                case (int)0:
+                case 0:
                     input[4] = 0x00;
                     break;
 
-                case (int)1:
+                case 1:
                     input[4] = 0x01;
                     break;
 
-                case (int)2:
+                case 2:
                     input[4] = 0x02;
                     break;
 
-                case (int)3:
+                case 3:
                     input[4] = 0x03;
                     break;
             }
@@ -1143,7 +1143,7 @@ namespace PelreNor.Models
                     {
                         // For BT the final expected end offset is rounded up to a whole 32-byte
                         // packet, unlike the other parts. A 100-byte BT part expects 4 * 32 = 128.
-                        Receive = (uint)(numberOfPacket * FIRMUP_BT_SEND_BUFFER_SIZE);
+                        Receive = numberOfPacket * FIRMUP_BT_SEND_BUFFER_SIZE;
                         // Copies only the bytes left in the BT part. For 100 bytes the last of the
                         // four packets carries 100 - 96 = 4 bytes.
                         for (int i = 8; i < dataNumber - packetNumber * FIRMUP_BT_SEND_BUFFER_SIZE + 8; i++)

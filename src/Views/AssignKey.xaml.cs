@@ -628,20 +628,20 @@ namespace PelreNor.Views
             // but only while the viewport end stays within 975 vertically or 1360 horizontally.
             if (dragAdorner.TopOffset < 10 && mainWindow.MainScrollViewer.VerticalOffset >= 0)
             {
-                mainWindow.MainScrollViewer.ScrollToVerticalOffset((double)(mainWindow.MainScrollViewer.VerticalOffset - 5));
+                mainWindow.MainScrollViewer.ScrollToVerticalOffset(mainWindow.MainScrollViewer.VerticalOffset - 5);
             }
             else if (dragAdorner.TopOffset > height - 70 && mainWindow.MainScrollViewer.ActualHeight + mainWindow.MainScrollViewer.VerticalOffset <= 975)
             {
-                mainWindow.MainScrollViewer.ScrollToVerticalOffset((double)(mainWindow.MainScrollViewer.VerticalOffset + 5));
+                mainWindow.MainScrollViewer.ScrollToVerticalOffset(mainWindow.MainScrollViewer.VerticalOffset + 5);
             }
 
             if (dragAdorner.LeftOffset < 10 && mainWindow.MainScrollViewer.HorizontalOffset >= 0)
             {
-                mainWindow.MainScrollViewer.ScrollToHorizontalOffset((double)(mainWindow.MainScrollViewer.HorizontalOffset - 5));
+                mainWindow.MainScrollViewer.ScrollToHorizontalOffset(mainWindow.MainScrollViewer.HorizontalOffset - 5);
             }
             else if (dragAdorner.LeftOffset > width - 40 && mainWindow.MainScrollViewer.ActualWidth + mainWindow.MainScrollViewer.HorizontalOffset <= 1360)
             {
-                mainWindow.MainScrollViewer.ScrollToHorizontalOffset((double)(mainWindow.MainScrollViewer.HorizontalOffset + 5));
+                mainWindow.MainScrollViewer.ScrollToHorizontalOffset(mainWindow.MainScrollViewer.HorizontalOffset + 5);
             }
         }
 
