@@ -333,19 +333,19 @@ namespace PelreNor.ViewModels
 
         private void Subscribe()
         {
-            eventAggregator.GetEvent<ChangeHelpMenuButtonEnabledEvent>().Subscribe(ChangeHelpMenuButtonEnabledEventdListener);
+            eventAggregator.GetEvent<ChangeHelpMenuButtonEnabledEvent>().Subscribe(ChangeHelpMenuButtonEnabledEventListener);
         }
 
         private void Unsubscribe()
         {
-            eventAggregator.GetEvent<ChangeHelpMenuButtonEnabledEvent>().Unsubscribe(ChangeHelpMenuButtonEnabledEventdListener);
+            eventAggregator.GetEvent<ChangeHelpMenuButtonEnabledEvent>().Unsubscribe(ChangeHelpMenuButtonEnabledEventListener);
         }
 
         /// <summary>
         /// Copies every button state from the event and refreshes the upgrade indicator from the
         /// shared property, so all these bindings change together whenever the state changes.
         /// </summary>
-        private void ChangeHelpMenuButtonEnabledEventdListener(ChangeHelpMenuButtonEnabledEventEntity entity)
+        private void ChangeHelpMenuButtonEnabledEventListener(ChangeHelpMenuButtonEnabledEventEntity entity)
         {
             IsRollbackButtonEnabled = entity.IsRollbackButtonEnabled;
             IsReturnToInitialLabelButtonEnabled = entity.IsReturnToInitialLabelButtonEnabled;
